@@ -159,6 +159,13 @@ namespace UnityEngine {
 		/// there is none.
 		/// </summary>
 		public static Object Load(string path) {
+			return Load(path, typeof(Object));
+		}
+
+		/// <summary>
+		/// Loads as Load(path) does, passing over files whose object is not of the given type.
+		/// </summary>
+		public static Object Load(string path, Type systemTypeInstance) {
 			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			string folder = Path.GetDirectoryName(full);
 			if (!Directory.Exists(folder)) {
@@ -169,23 +176,21 @@ namespace UnityEngine {
 				if (Path.GetFileNameWithoutExtension(file) != name) {
 					continue;
 				}
+				Object resource;
 				string extension = Path.GetExtension(file).ToLowerInvariant();
 				if (extension == ".png" || extension == ".jpg") {
 					Texture2D texture = new Texture2D(2, 2, TextureFormat.ARGB32, false);
 					texture.LoadImage(File.ReadAllBytes(file));
-					return texture;
+					resource = texture;
 				}
-				return new TextAsset { text = File.ReadAllText(file, Encoding.UTF8) };
+				else {
+					resource = new TextAsset { text = File.ReadAllText(file, Encoding.UTF8) };
+				}
+				if (systemTypeInstance.IsInstanceOfType(resource)) {
+					return resource;
+				}
 			}
 			return null;
-		}
-
-		/// <summary>
-		/// Loads as Load(path) does, and returns the object only when it is of the given type.
-		/// </summary>
-		public static Object Load(string path, Type systemTypeInstance) {
-			Object resource = Load(path);
-			return systemTypeInstance.IsInstanceOfType(resource) ? resource : null;
 		}
 	}
 

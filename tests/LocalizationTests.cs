@@ -74,6 +74,9 @@ public class LocalizationTests {
 		StringLocalization.SelectLocalizationName("EN");
 		Assert.Equal("Note", ((TextAsset) StringLocalization.LocalizedResourcesLoad("note")).text);
 		Assert.Null(StringLocalization.LocalizedResourcesLoad_type("note", typeof(Texture2D)));
+		// A language variant of another type is passed over for the typed plain resource.
+		StringLocalization.SelectLocalizationName("RU");
+		Assert.NotNull(StringLocalization.LocalizedResourcesLoad_Template<Texture2D>("image"));
 	}
 
 }

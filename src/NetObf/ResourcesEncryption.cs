@@ -96,7 +96,7 @@ namespace NetObf {
 			if (string.IsNullOrEmpty(str) || !Crypto.IsEncrypted(str)) {
 				Texture2D tex;
 				if (!disableLocalization) {
-					tex = StringLocalization.LocalizedResourcesLoad(resource_name) as Texture2D;
+					tex = StringLocalization.LocalizedResourcesLoad_Template<Texture2D>(resource_name);
 				}
 				else {
 					tex = Resources.Load(resource_name) as Texture2D;
@@ -197,7 +197,7 @@ namespace NetObf {
 			if (string.IsNullOrEmpty(str) || !Crypto.IsEncrypted(str)) {
 				Texture2D loaded_tex;
 				if (!disableLocalization) {
-					loaded_tex = StringLocalization.LocalizedResourcesLoad(resource_name) as Texture2D;
+					loaded_tex = StringLocalization.LocalizedResourcesLoad_Template<Texture2D>(resource_name);
 				}
 				else {
 					loaded_tex = Resources.Load(resource_name) as Texture2D;
@@ -282,10 +282,9 @@ namespace NetObf {
 		/// </summary>
 		internal static AssetBundle LoadEncryptedResourceAssetBundle(string resource_name, string key) {
 			byte[] asset = LoadEncryptedResourceBinary(resource_name, key);
-			// With no decryptable bytes, the name is tried as a plain AssetBundle object; this
-			// path always uses the localized lookup, ignoring disableLocalization.
+			// With no decryptable bytes, the name is tried as a plain AssetBundle object.
 			if (asset == null) {
-				AssetBundle bundle = StringLocalization.LocalizedResourcesLoad(resource_name) as AssetBundle;
+				AssetBundle bundle = (disableLocalization ? Resources.Load(resource_name) : StringLocalization.LocalizedResourcesLoad(resource_name)) as AssetBundle;
 				if (bundle != null) {
 					return bundle;
 				}
@@ -304,7 +303,7 @@ namespace NetObf {
 			byte[] asset = LoadEncryptedResourceBinary(resource_name, key);
 			if (asset == null) {
 				// Any plain object under the name is returned as it is, without opening a bundle.
-				var null_asset = StringLocalization.LocalizedResourcesLoad(resource_name);
+				var null_asset = disableLocalization ? Resources.Load(resource_name) : StringLocalization.LocalizedResourcesLoad(resource_name);
 
 				if (null_asset != null) {
 					return null_asset;
@@ -321,6 +320,7 @@ namespace NetObf {
 
 			var assetNames = bundle.GetAllAssetNames();
 			if (assetNames == null || assetNames.Length == 0) {
+				bundle.Unload(false);
 				return null;
 			}
 			// Only the first asset of the bundle is returned; the bundle is unloaded with false so

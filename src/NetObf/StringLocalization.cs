@@ -346,21 +346,21 @@ namespace NetObf {
 			foreach (string suffix in new string[] { "", "-auto" }) {
 				string lang = PlayerPrefsGetString("LocalizationTools.localization_name");
 				if (!string.IsNullOrEmpty(lang)) {
-					resource = Resources.Load(path + "-" + lang + suffix);
+					resource = Resources.Load(path + "-" + lang + suffix, systemTypeInstance);
 					if (resource != null) {
 						return resource;
 					}
 
 					if (lang.Contains("-")) {
 						string l = lang.Split('-')[0].Trim();
-						resource = Resources.Load(path + "-" + l + suffix);
+						resource = Resources.Load(path + "-" + l + suffix, systemTypeInstance);
 						if (resource != null) {
 							return resource;
 						}
 					}
 				}
 				else {
-					resource = Resources.Load(path + "-" + Get2LetterISOCodeFromSystemLanguage() + suffix);
+					resource = Resources.Load(path + "-" + Get2LetterISOCodeFromSystemLanguage() + suffix, systemTypeInstance);
 					if (resource != null) {
 						return resource;
 					}
@@ -368,8 +368,6 @@ namespace NetObf {
 			}
 
 			if (resource == null) {
-				// The type filter applies only to this final plain load, not to the localized
-				// names.
 				resource = Resources.Load(path, systemTypeInstance);
 			}
 
