@@ -529,10 +529,10 @@ namespace NetObf {
 			// packed as low char | high char << 16, and missing chars count as 0.
 			for (length = s.Length; length > 0; length -= 4) {
 				if (i + 1 < s.Length) {
-					r1 = ((r1 << 5) + r1 + (r1 >> 27)) ^ ((int) s[i] | ((int) s[i + 1] << 16));
+					r1 = ((r1 << 5) + r1 + (r1 >> 27)) ^ (s[i] | (s[i + 1] << 16));
 				}
-				else if ((int) i < s.Length) {
-					r1 = ((r1 << 5) + r1 + (r1 >> 27)) ^ ((int) s[i]);
+				else if (i < s.Length) {
+					r1 = ((r1 << 5) + r1 + (r1 >> 27)) ^ s[i];
 				}
 				else {
 					r1 = ((r1 << 5) + r1 + (r1 >> 27)) ^ (0);
@@ -545,10 +545,10 @@ namespace NetObf {
 				i = i + 2;
 
 				if (i + 1 < s.Length) {
-					r2 = ((r2 << 5) + r2 + (r2 >> 27)) ^ ((int) s[i] | ((int) s[i + 1] << 16));
+					r2 = ((r2 << 5) + r2 + (r2 >> 27)) ^ (s[i] | (s[i + 1] << 16));
 				}
-				else if ((int) i < s.Length) {
-					r2 = ((r2 << 5) + r2 + (r2 >> 27)) ^ ((int) s[i]);
+				else if (i < s.Length) {
+					r2 = ((r2 << 5) + r2 + (r2 >> 27)) ^ s[i];
 				}
 				else {
 					r2 = ((r2 << 5) + r2 + (r2 >> 27)) ^ (0);
