@@ -101,12 +101,7 @@ namespace NetObf {
 				else {
 					tex = Resources.Load(resource_name) as Texture2D;
 				}
-				if (tex != null) {
-					return tex;
-				}
-				else {
-					return null;
-				}
+				return tex;
 			}
 
 
@@ -202,12 +197,7 @@ namespace NetObf {
 				else {
 					loaded_tex = Resources.Load(resource_name) as Texture2D;
 				}
-				if (loaded_tex != null) {
-					return loaded_tex;
-				}
-				else {
-					return null;
-				}
+				return loaded_tex;
 			}
 
 			byte[] data = Crypto.DecryptBytes(str, key);
@@ -284,13 +274,7 @@ namespace NetObf {
 			byte[] asset = LoadEncryptedResourceBinary(resource_name, key);
 			// With no decryptable bytes, the name is tried as a plain AssetBundle object.
 			if (asset == null) {
-				AssetBundle bundle = (disableLocalization ? Resources.Load(resource_name) : StringLocalization.LocalizedResourcesLoad(resource_name)) as AssetBundle;
-				if (bundle != null) {
-					return bundle;
-				}
-				else {
-					return null;
-				}
+				return (disableLocalization ? Resources.Load(resource_name) : StringLocalization.LocalizedResourcesLoad(resource_name)) as AssetBundle;
 			}
 			
 			return AssetBundle.LoadFromMemory(asset);
@@ -303,14 +287,7 @@ namespace NetObf {
 			byte[] asset = LoadEncryptedResourceBinary(resource_name, key);
 			if (asset == null) {
 				// Any plain object under the name is returned as it is, without opening a bundle.
-				var null_asset = disableLocalization ? Resources.Load(resource_name) : StringLocalization.LocalizedResourcesLoad(resource_name);
-
-				if (null_asset != null) {
-					return null_asset;
-				}
-				else {
-					return null;
-				}
+				return disableLocalization ? Resources.Load(resource_name) : StringLocalization.LocalizedResourcesLoad(resource_name);
 			}
 
 			AssetBundle bundle = AssetBundle.LoadFromMemory(asset);
