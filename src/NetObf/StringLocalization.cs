@@ -213,9 +213,9 @@ namespace NetObf {
 				string[] resources = ResourcesTools.GetResourcesList(null);
 				if (resources != null) {
 					foreach (string resource in resources) {
-						int lib_l_index = resource.LastIndexOf("Localization-");
-						if (lib_l_index >= 0 && resource.EndsWith(".txt")) {
-							string lang_resource = resource.Substring(lib_l_index + "Localization-".Length);
+						int prefix_index = resource.LastIndexOf("Localization-");
+						if (prefix_index >= 0 && resource.EndsWith(".txt")) {
+							string lang_resource = resource.Substring(prefix_index + "Localization-".Length);
 							if (lang_resource.EndsWith(".txt"))
 								lang_resource = lang_resource.Substring(0, lang_resource.Length - ".txt".Length);
 
@@ -295,19 +295,19 @@ namespace NetObf {
 					if (!string.IsNullOrEmpty(line) && !line.StartsWith("//")) {
 
 						// find first occurence of |
-						int fbi = -1;
+						int bar_index = -1;
 						// The search starts at index 1, so a '|' in the first column never splits
 						// a line; "\|" is an escaped bar that stays in the key.
 						for (int ii = 1; ii < line.Length; ii++) {
 							if (line[ii] == '|' && line[ii - 1] != '\\') {
-								fbi = ii;
+								bar_index = ii;
 								break;
 							}
 						}
 
-						if (fbi > 0 && fbi != line.Length) {
-							string locIdStr = line.Substring(0, fbi);
-							string locMessage = line.Substring(fbi + 1).Replace("\\r", "\r").Replace("\\n", "\n")
+						if (bar_index > 0 && bar_index != line.Length) {
+							string locIdStr = line.Substring(0, bar_index);
+							string locMessage = line.Substring(bar_index + 1).Replace("\\r", "\r").Replace("\\n", "\n")
 								.Replace("\\t", "\t");
 							int locId = 0;
 							// A key that parses as hex is taken as a ready hash; other keys are
